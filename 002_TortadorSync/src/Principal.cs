@@ -434,7 +434,7 @@ namespace TortadorSync
         public void chamaTelaCarregamento()
         {
              TelaDeCarregamento telaD = new TelaDeCarregamento();
-             telaD.Show();
+             Application.Run(telaD);
         }
         private void configuraConexao()
         {
