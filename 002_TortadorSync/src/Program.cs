@@ -1,5 +1,9 @@
+using Newtonsoft.Json;
 using System;
+using System.Data.SqlClient;
 using System.Windows.Forms;
+using TortadorSync.Classes_Novas;
+using ZalroVia.controllers;
 
 namespace TortadorSync
 {
@@ -10,7 +14,42 @@ namespace TortadorSync
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+
+            // Only an active device opens the program.
+            string recusa = verificaDispositivo();
+            if (recusa != null)
+            {
+                MessageBox.Show(recusa, "TortadorSync - ERRO", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             Application.Run(new Principal());
+        }
+
+        /// <summary>
+        /// Registers this machine with the licence server when it has no registration yet, and
+        /// returns null when the device is ATIVO, or else the reason it may not run.
+        /// </summary>
+        internal static string verificaDispositivo()
+        {
+            DispositivoController dispositivo = new DispositivoController();
+            if (dispositivo.getStatusDispositivo() == "NAO CADASTRADO")
+            {
+                SqlDataReader licenca = new ClienteController().consultarLicenca();
+                if (!licenca.Read())
+                    return "Nenhuma licença de cliente encontrada nesta base. O TortadorSync será encerrado.";
+
+                RequisicaoWebController.solicitarLicensa(dispositivo.dadosCadastroDispositivo(Convert.ToString(licenca["idCliente"]),
+                    dispositivo.getIdDispositivo(), dispositivo.getNomeDispositivo())).Wait();
+                string dadosCadastro = RequisicaoWebController.response.Content.ReadAsStringAsync().Result;
+                RespostaWebJson resposta = JsonConvert.DeserializeObject<RespostaWebJson>(dadosCadastro) ?? new RespostaWebJson();
+                // An accepted registration carries the device's token; it is kept locally.
+                if (!RequisicaoWebController.response.IsSuccessStatusCode || String.IsNullOrEmpty(resposta.token))
+                    return "Cadastro do dispositivo recusado pelo servidor de licenças: " + resposta.mensagem;
+                dispositivo.cadastrarDispositivoBaseLocal(dadosCadastro, dispositivo.getIdDispositivo(), dispositivo.getNomeDispositivo());
+            }
+
+            string status = dispositivo.getStatusDispositivo();
+            return status == "ATIVO" ? null : "Dispositivo " + dispositivo.getNomeDispositivo() + " com status " + status + ". O TortadorSync será encerrado.";
         }
     }
 }

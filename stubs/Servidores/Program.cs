@@ -1,5 +1,5 @@
 // Starts the stand-ins of stubs/ (see README): the SQL Server stand-in on 127.0.0.1:1433 over
-// the local PostgreSQL. Arguments CATALOGO=arquivo.sql load T-SQL scripts into that database,
+// the local PostgreSQL, and the licence server on 127.0.0.1:5081. Arguments CATALOGO=arquivo.sql load T-SQL scripts into that database,
 // once.
 using Npgsql;
 
@@ -75,6 +75,8 @@ create schema if not exists master;
         }
         new TdsServidor(conexaoPg).Iniciar(1433);
         Console.WriteLine("SQL Server (substituto) em 127.0.0.1:1433");
+        LicencaServidor.Iniciar("http://127.0.0.1:5081/");
+        Console.WriteLine("Servidor de licenças (substituto, sempre recusa) em 127.0.0.1:5081");
         Thread.Sleep(Timeout.Infinite);
     }
 }

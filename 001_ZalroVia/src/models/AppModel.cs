@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using ZalroVia.controllers;
 using ZalroVia.views;
 using System;
 using System.Data.SqlClient;
@@ -34,6 +35,9 @@ namespace ZalroVia.models
                 JObject resultado = JObject.Parse(jsonString);
                 servidor = Convert.ToString(resultado["servidor"]);
                 dataBase = Convert.ToString(resultado["banco"]);
+                // The licence server's address comes from the settings when they name one.
+                if (resultado["servidorLicenca"] != null)
+                    RequisicaoWebController.urlWebServiceProducao = Convert.ToString(resultado["servidorLicenca"]);
             }
             else
             {
