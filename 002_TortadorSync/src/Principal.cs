@@ -205,6 +205,7 @@ namespace TortadorSync
                 while (dataReader.Read())
                 {  
                     empresaAtual = dataReader[0] + " - " + dataReader[1];
+                    variavelGlobal.codempCentral = dataReader[0].ToString();
                 }
             }
             catch (Exception erro)
@@ -458,6 +459,8 @@ namespace TortadorSync
 
                 variavelGlobal.nomeBanco = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "DATABASE", Environment.NewLine);
                 variavelGlobal.nomeBanco = variavelGlobal.nomeBanco.Trim(caracteresRemocao);
+                variavelGlobal.conexaoBancoWeb = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "WEB", Environment.NewLine).Trim(caracteresRemocao);
+                Procedimentos.link = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "LINK", Environment.NewLine).Trim(caracteresRemocao);
                 variavelGlobal.strCon = "Password=SENHA_AQUI;Persist Security Info=True;User ID=gestor;Initial Catalog=" + variavelGlobal.nomeBanco + ";Data Source=" + variavelGlobal.nomeServidor;
             }
             catch (Exception e1)

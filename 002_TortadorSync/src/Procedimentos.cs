@@ -9,7 +9,7 @@ namespace TortadorSync
     public static class Procedimentos
     {
         /// <summary>
-        /// The web link in use; "homologacao" marks the test link.
+        /// The web link in use (LINK= in config.ini); "homologacao" marks the test link.
         /// </summary>
         public static string link = "";
 

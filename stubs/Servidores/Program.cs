@@ -1,5 +1,6 @@
 // Starts the stand-ins of stubs/ (see README): the SQL Server stand-in on 127.0.0.1:1433 over
-// the local PostgreSQL, and the licence server on 127.0.0.1:5081. Arguments CATALOGO=arquivo.sql load T-SQL scripts into that database,
+// the local PostgreSQL, the licence server on 127.0.0.1:5081
+// and the export receiver on 127.0.0.1:5082. Arguments CATALOGO=arquivo.sql load T-SQL scripts into that database,
 // once.
 using Npgsql;
 
@@ -77,6 +78,8 @@ create schema if not exists master;
         Console.WriteLine("SQL Server (substituto) em 127.0.0.1:1433");
         LicencaServidor.Iniciar("http://127.0.0.1:5081/");
         Console.WriteLine("Servidor de licenças (substituto, sempre recusa) em 127.0.0.1:5081");
+        ReceptorExportacao.Iniciar("http://127.0.0.1:5082/", conexaoPg);
+        Console.WriteLine("Receptor das exportações (substituto) em 127.0.0.1:5082");
         Thread.Sleep(Timeout.Infinite);
     }
 }
