@@ -604,7 +604,7 @@ namespace TortadorSync
         /// (550 - 480) / 30 + 1 = 3, so the slot is 570 (09:30) and the result is 20 × 60000 =
         /// 1200000.
         /// </summary>
-        private Int32 calculaNovaExportacaoAgendamentoMilisegundos()
+        internal static Int32 calculaNovaExportacaoAgendamentoMilisegundos()
         {
             // Only the text after the first space is read, as hour and minute. The date part plays
             // no role, so the same slots repeat every day.
