@@ -15,7 +15,9 @@ namespace TortadorSync
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.labelCarregando = new System.Windows.Forms.Label();
+            this.timerFim = new System.Windows.Forms.Timer(this.components);
             this.barraCarregamento = new System.Windows.Forms.ProgressBar();
             this.SuspendLayout();
             // 
@@ -38,6 +40,12 @@ namespace TortadorSync
             this.barraCarregamento.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
             this.barraCarregamento.TabIndex = 1;
             // 
+            // timerFim
+            // 
+            this.timerFim.Enabled = true;
+            this.timerFim.Interval = 200;
+            this.timerFim.Tick += new System.EventHandler(this.TimerFim_Tick);
+            // 
             // TelaDeCarregamento
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
@@ -56,5 +64,6 @@ namespace TortadorSync
 
         private System.Windows.Forms.Label labelCarregando;
         private System.Windows.Forms.ProgressBar barraCarregamento;
+        private System.Windows.Forms.Timer timerFim;
     }
 }

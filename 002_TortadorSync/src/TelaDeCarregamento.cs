@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace TortadorSync
@@ -10,6 +11,13 @@ namespace TortadorSync
         public TelaDeCarregamento()
         {
             InitializeComponent();
+        }
+
+        private void TimerFim_Tick(object sender, EventArgs e)
+        {
+            // Closes itself, and ends its thread's message loop, once Principal has loaded.
+            if (Principal.variavelGlobal.fimCarregamento)
+                Close();
         }
     }
 }
