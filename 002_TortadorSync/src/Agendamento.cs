@@ -90,13 +90,7 @@ namespace TortadorSync
         {
             try
             {
-                int resultado = salvaAgendamento(montaConfiguracao());
-                if (resultado == 1)
-                    MessageBox.Show("Novas configurações de agendamento salvas!", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                else if (resultado > 1)
-                    MessageBox.Show("Mais linhas alteradas que o normal, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                else
-                    MessageBox.Show("Nenhuma configuração salva, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                mostraResultadoAgendamento(salvaAgendamento(montaConfiguracao()));
             }
             catch (Exception erro)
             {

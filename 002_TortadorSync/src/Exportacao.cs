@@ -54,12 +54,12 @@ namespace TortadorSync
             iniciaExportacao(comboMes.SelectedItem.ToString(), comboAno.SelectedItem.ToString(), variavelGlobal.listaEmpresas[comboLoja.SelectedIndex].idempresa);
         }
 
-        public Task iniciaExportacao(string mes, string ano, string empresa)
+        public void iniciaExportacao(string mes, string ano, string empresa)
         {
             envioEmAndamento = true;
             btnExportar.Enabled = false;
             labelStatus.Text = "Exportando " + mes + "/" + ano + " da empresa " + empresa + "...";
-            return Task.Run(() =>
+            Task.Run(() =>
             {
                 string resultado = exportar(mes, ano, empresa);
                 if (IsHandleCreated)

@@ -352,14 +352,7 @@ namespace TortadorSync
             {
                 variavelGlobal.sqlCon.Open();
                 int resutado = comando.ExecuteNonQuery();
-                // Exactly one affected row is the expected result. Zero or several only change the
-                // message shown.
-                if (resutado == 1)
-                    MessageBox.Show("Novas configurações de agendamento salvas!", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                else if (resutado > 1)
-                    MessageBox.Show("Mais linhas alteradas que o normal, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                else
-                    MessageBox.Show("Nenhuma configuração salva, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                mostraResultadoAgendamento(resutado);
 
                 // The default replaces the global schedule whenever the command ran without an
                 // exception, even if no row changed.
@@ -373,6 +366,20 @@ namespace TortadorSync
             {
                 variavelGlobal.sqlCon.Close();
             }
+        }
+        /// <summary>
+        /// Tells the outcome of writing a schedule by the rows it changed.
+        /// </summary>
+        internal static void mostraResultadoAgendamento(int resutado)
+        {
+            // Exactly one affected row is the expected result. Zero or several only change the
+            // message shown.
+            if (resutado == 1)
+                MessageBox.Show("Novas configurações de agendamento salvas!", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            else if (resutado > 1)
+                MessageBox.Show("Mais linhas alteradas que o normal, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            else
+                MessageBox.Show("Nenhuma configuração salva, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         public void populaListaAnos(int anoPrimeiraNota)
         {

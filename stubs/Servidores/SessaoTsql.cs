@@ -18,7 +18,7 @@ class SessaoTsql : IDisposable
     static readonly HashSet<string> inicioInstrucao = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
     {
         "select", "insert", "update", "delete", "set", "declare", "if", "else", "while", "begin", "end",
-        "create", "drop", "alter", "truncate", "print", "return"
+        "create", "drop", "alter", "truncate"
     };
 
     public SessaoTsql(string conexaoPg)
@@ -166,11 +166,6 @@ class SessaoTsql : IDisposable
                 instrucao.tipo = "sql";
                 instrucao.tokens = LerAte(t, ref i, palavra);
                 return instrucao;
-            case "print":
-            case "return":
-                i++;
-                LerAte(t, ref i, null);
-                return null;
             default:
                 throw new Exception("Incorrect syntax near '" + t[i].texto + "'.");
         }
@@ -658,12 +653,6 @@ class Token
                 while (i < sql.Length && sql[i] != '\n') i++;
                 continue;
             }
-            if (c == '/' && i + 1 < sql.Length && sql[i + 1] == '*')
-            {
-                int fim = sql.IndexOf("*/", i + 2, StringComparison.Ordinal);
-                i = fim < 0 ? sql.Length : fim + 2;
-                continue;
-            }
             int inicio = i;
             if ((c == 'N' || c == 'n') && i + 1 < sql.Length && sql[i + 1] == '\'')
             {
@@ -678,12 +667,6 @@ class Token
                     i += sql[i] == '\'' ? 2 : 1;
                 i++;
                 tokens.Add(new Token { texto = sql.Substring(inicio, Math.Min(i, sql.Length) - inicio) });
-            }
-            else if (c == '[')
-            {
-                int fim = sql.IndexOf(']', i);
-                tokens.Add(new Token { texto = sql.Substring(i + 1, fim - i - 1), palavra = true });
-                i = fim + 1;
             }
             else if (char.IsLetter(c) || c == '_' || c == '@' || c == '#')
             {

@@ -59,13 +59,6 @@ class TdsServidor
                                 break;
                             }
                         case 0x03: Enviar(rede, Rpc(sessao, dados)); break;
-                        case 0x06:
-                            {
-                                Escritor e = new Escritor();
-                                Done(e, 0xFD, 0x20, 0, 0);
-                                Enviar(rede, e.ToArray());
-                                break;
-                            }
                     }
                 }
             }
@@ -219,31 +212,14 @@ class TdsServidor
         byte tipo = d[p++];
         switch (tipo)
         {
-            case 0x26: case 0x68: case 0x6D: case 0x6F:
+            case 0x26:
                 {
                     p++;
                     int n = d[p++];
                     if (n == 0) return null;
                     int inicio = p;
                     p += n;
-                    if (tipo == 0x68) return d[inicio] != 0;
-                    if (tipo == 0x6D) return n == 4 ? (double)BitConverter.ToSingle(d, inicio) : BitConverter.ToDouble(d, inicio);
-                    if (tipo == 0x6F)
-                        return n == 4 ? new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(d, inicio)).AddMinutes(BitConverter.ToUInt16(d, inicio + 2))
-                            : new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(d, inicio)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(d, inicio + 4) * 10 / 3.0));
                     return n == 1 ? d[inicio] : n == 2 ? BitConverter.ToInt16(d, inicio) : n == 4 ? BitConverter.ToInt32(d, inicio) : (object)BitConverter.ToInt64(d, inicio);
-                }
-            case 0x6A: case 0x6C:
-                {
-                    p += 2;
-                    int escala = d[p++];
-                    int n = d[p++];
-                    if (n == 0) return null;
-                    bool positivo = d[p] == 1;
-                    BigInteger mantissa = new BigInteger(d.Skip(p + 1).Take(n - 1).Concat(new byte[] { 0 }).ToArray());
-                    p += n;
-                    decimal valor = (decimal)mantissa / (decimal)Math.Pow(10, escala);
-                    return positivo ? valor : -valor;
                 }
             case 0xE7: case 0xA7: case 0xEF: case 0xAF:
                 {
