@@ -101,8 +101,9 @@ namespace TortadorSync
             }
 
 
-            // The loading screen thread is ended only after all startup work is done.
-            tela.Abort();
+            // The loading screen closes itself once fimCarregamento is set; its thread is waited
+            // for here rather than aborted, because aborting it inside its message loop crashes Mono.
+            tela.Join();
          }
    
         private void BarraPrograma_MouseDown(object sender, MouseEventArgs e)
