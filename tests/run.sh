@@ -10,6 +10,7 @@ pacotes=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 # the one that holds config.ini and config.json, as when it runs.
 testes=tests/TortadorSync.Tests/bin/Release/net48
 cp "$pacotes"/xunit.runner.console/2.9.3/tools/net48/* "$testes"/
+bash stubs/User32/montar.sh "$testes" || exit 1
 saida=$(mktemp)
 (cd "$testes" && xvfb-run -a mono xunit.console.exe TortadorSync.Tests.dll -appdomains denied -parallel none) 2>&1 | tee "$saida"
 resumo=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$saida" | tail -1)

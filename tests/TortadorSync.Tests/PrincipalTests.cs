@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Windows.Forms;
 using TortadorSync.Classes_Novas;
 using Xunit;
 using static TortadorSync.Principal;
@@ -33,6 +35,11 @@ namespace TortadorSync.Tests
                     agendamento.quintaFeira, agendamento.sextaFeira, agendamento.sabado, agendamento.domingo });
                 Assert.Equal("07:30:00", agendamento.dataInicio.Split(' ')[1].PadLeft(8, '0'));
                 Assert.True(variavelGlobal.fimCarregamento);
+
+                // A press on the top bar goes to user32 to drag the window; the program stays up.
+                Control barra = principal.Controls.Find("barraPrograma", true)[0];
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(barra, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
             }
         }
     }
