@@ -38,8 +38,17 @@ namespace TortadorSync
                 if (!licenca.Read())
                     return "Nenhuma licença de cliente encontrada nesta base. O TortadorSync será encerrado.";
 
-                RequisicaoWebController.solicitarLicensa(dispositivo.dadosCadastroDispositivo(Convert.ToString(licenca["idCliente"]),
-                    dispositivo.getIdDispositivo(), dispositivo.getNomeDispositivo())).Wait();
+                try
+                {
+                    RequisicaoWebController.solicitarLicensa(dispositivo.dadosCadastroDispositivo(Convert.ToString(licenca["idCliente"]),
+                        dispositivo.getIdDispositivo(), dispositivo.getNomeDispositivo())).Wait();
+                }
+                // A licence server that can't be reached ends the start as a refusal does; the reason is
+                // the innermost cause ("Connection refused"), below the HttpRequestException.
+                catch (AggregateException erro)
+                {
+                    return "Servidor de licenças inacessível: " + erro.GetBaseException().GetBaseException().Message;
+                }
                 string dadosCadastro = RequisicaoWebController.response.Content.ReadAsStringAsync().Result;
                 RespostaWebJson resposta = JsonConvert.DeserializeObject<RespostaWebJson>(dadosCadastro) ?? new RespostaWebJson();
                 // An accepted registration carries the device's token; it is kept locally.

@@ -1,5 +1,8 @@
 using System;
 using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 using ZalroVia.controllers;
 
@@ -37,6 +40,27 @@ namespace TortadorSync.Tests
             string recusa = Program.verificaDispositivo();
             Assert.Contains("recusado pelo servidor de licenças", recusa);
             Assert.Equal("NAO CADASTRADO", new DispositivoController().getStatusDispositivo());
+        }
+
+        [Fact]
+        public void StartEndsWithTheReasonWhenTheLicenceServerIsUnreachable()
+        {
+            licencaCliente();
+            // servidorLicenca names a port of this machine where nothing listens.
+            TcpListener porta = new TcpListener(IPAddress.Loopback, 0);
+            porta.Start();
+            string config = AppDomain.CurrentDomain.BaseDirectory + "config.json", original = File.ReadAllText(config);
+            File.WriteAllText(config, original.Replace("127.0.0.1:5081", "127.0.0.1:" + ((IPEndPoint)porta.LocalEndpoint).Port));
+            porta.Stop();
+            try
+            {
+                Assert.Contains("Servidor de licenças inacessível", Program.verificaDispositivo());
+            }
+            finally
+            {
+                File.WriteAllText(config, original);
+            }
+            Assert.Equal(0L, Convert.ToInt64(Banco.Escalar("select count(*) from master.dbo.tbsystemregistrydispositivos")));
         }
 
         [Fact]
