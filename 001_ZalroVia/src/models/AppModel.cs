@@ -44,6 +44,7 @@ namespace ZalroVia.models
                 MessageBox.Show("O arquivo 'Config.json' não foi encontrado na pasta onde executável está. ", "Alerta",
                      MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 Application.Exit();
+                Environment.Exit(0);
             }
         }
         public SqlConnection conectar()
@@ -68,12 +69,14 @@ namespace ZalroVia.models
                      MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                 {
                     Application.Exit();
+                    Environment.Exit(0);
                 }
                 else
                 {
                     frmConfiguracao configuracao = new frmConfiguracao();
                     configuracao.ShowDialog();
                     Application.Restart();
+                    Environment.Exit(0);
                 }
             }
         }
