@@ -469,7 +469,10 @@ namespace TortadorSync
                 variavelGlobal.nomeBanco = variavelGlobal.nomeBanco.Trim(caracteresRemocao);
                 variavelGlobal.conexaoBancoWeb = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "WEB", Environment.NewLine).Trim(caracteresRemocao);
                 Procedimentos.link = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "LINK", Environment.NewLine).Trim(caracteresRemocao);
-                variavelGlobal.strCon = "Password=SENHA_AQUI;Persist Security Info=True;User ID=gestor;Initial Catalog=" + variavelGlobal.nomeBanco + ";Data Source=" + variavelGlobal.nomeServidor;
+                // The database account comes from USUARIO and SENHA, not from the program.
+                string usuario = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "USUARIO", Environment.NewLine).Trim(caracteresRemocao);
+                string senha = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "SENHA", Environment.NewLine).Trim(caracteresRemocao);
+                variavelGlobal.strCon = "Password=" + senha + ";Persist Security Info=True;User ID=" + usuario + ";Initial Catalog=" + variavelGlobal.nomeBanco + ";Data Source=" + variavelGlobal.nomeServidor;
             }
             catch (Exception e1)
             {

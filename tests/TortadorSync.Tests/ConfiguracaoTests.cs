@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using TortadorSync;
 using Xunit;
@@ -64,12 +65,18 @@ namespace TortadorSync.Tests
                 frmConfiguracao configuracao = new frmConfiguracao();
                 configuracao.txtServidor.Text = "PC01\\SQLEXPRESS";
                 configuracao.txtBanco.Text = "LOJA";
+                configuracao.txtUsuario.Text = "leitor";
+                configuracao.txtSenha.Text = "s3nha";
                 configuracao.salvarConfiguracao();
 
                 Assert.Contains("\"PC01\\SQLEXPRESS\"", File.ReadAllText(arquivo));
                 AppModel modelo = new AppModel();
                 Assert.Equal("PC01\\SQLEXPRESS", modelo.servidor);
                 Assert.Equal("LOJA", modelo.dataBase);
+                // The database account is the one the settings name.
+                SqlConnectionStringBuilder conexao = new SqlConnectionStringBuilder(modelo.conectar().ConnectionString);
+                Assert.Equal("leitor", conexao.UserID);
+                Assert.Equal("s3nha", conexao.Password);
             }
             finally
             {

@@ -12,6 +12,8 @@ namespace ZalroVia.models
     {
         public String servidor;
         public String dataBase;
+        public String usuario;
+        public String senha;
         private String stringConexao;
         public SqlConnection conexao;
         public AppModel()
@@ -35,6 +37,9 @@ namespace ZalroVia.models
                 JObject resultado = JObject.Parse(jsonString);
                 servidor = Convert.ToString(resultado["servidor"]);
                 dataBase = Convert.ToString(resultado["banco"]);
+                // The database account is a setting too, not written into the program.
+                usuario = Convert.ToString(resultado["usuario"]);
+                senha = Convert.ToString(resultado["senha"]);
                 // The licence server's address comes from the settings when they name one.
                 if (resultado["servidorLicenca"] != null)
                     RequisicaoWebController.urlWebServiceProducao = Convert.ToString(resultado["servidorLicenca"]);
@@ -49,7 +54,7 @@ namespace ZalroVia.models
         }
         public SqlConnection conectar()
         {
-            stringConexao = "Persist Security Info=False;User ID=gestor;Password=<DB_PASSWORD>;Initial Catalog=" + dataBase + ";Data Source=" + servidor + ";Workstation ID=" + servidor + ";";
+            stringConexao = "Persist Security Info=False;User ID=" + usuario + ";Password=" + senha + ";Initial Catalog=" + dataBase + ";Data Source=" + servidor + ";Workstation ID=" + servidor + ";";
             conexao = new SqlConnection(stringConexao);
             return conexao;
         }

@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace ZalroVia.views
 {
     /// <summary>
-    /// Asks for the database server and name and writes them to config.json beside the program,
-    /// where AppModel.setConfiguracao reads them.
+    /// Asks for the database server, name and account and writes them to config.json beside the
+    /// program, where AppModel.setConfiguracao reads them.
     /// </summary>
     partial class frmConfiguracao : Form
     {
@@ -26,6 +26,8 @@ namespace ZalroVia.views
             JObject configuracao = File.Exists(arquivo) ? JObject.Parse(File.ReadAllText(arquivo).Replace("\\", "\\\\")) : new JObject();
             configuracao["servidor"] = txtServidor.Text.Trim();
             configuracao["banco"] = txtBanco.Text.Trim();
+            configuracao["usuario"] = txtUsuario.Text.Trim();
+            configuracao["senha"] = txtSenha.Text;
 
             var linhas = configuracao.Properties().Select(p => "  \"" + p.Name + "\": \"" + Convert.ToString(p.Value) + "\"");
             File.WriteAllText(arquivo, "{\n" + String.Join(",\n", linhas) + "\n}\n");
