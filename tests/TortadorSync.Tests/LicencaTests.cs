@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Xunit;
@@ -163,6 +164,26 @@ namespace TortadorSync.Tests
             Assert.True(cadastrados.Read());
             Assert.Equal("CAIXA03", cadastrados["nomeDispositivo"]);
             Assert.False(cadastrados.Read());
+        }
+
+        // This machine's open TCP connections to the SQL Server stand-in's port (1433 is 0599 in /proc/net/tcp).
+        static int conexoesAbertas()
+        {
+            return File.ReadAllLines("/proc/net/tcp").Skip(1).Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                .Count(c => c[2].EndsWith(":0599") && c[3] == "01");
+        }
+
+        [Fact]
+        public void EachControllerGivesItsConnectionBack()
+        {
+            // Every construction looks up this machine's id; the pool, emptied first, reuses the
+            // connection only once that lookup has given it back.
+            SqlConnection.ClearAllPools();
+            new DispositivoController();
+            int antes = conexoesAbertas();
+            for (int i = 0; i < 20; i++)
+                new DispositivoController();
+            Assert.True(conexoesAbertas() - antes < 5);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using Newtonsoft.Json.Linq;
 using ZalroVia.models;
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 using System.Text;
@@ -50,7 +51,8 @@ namespace ZalroVia.controllers
             AppModel inicial = new AppModel();
             SqlCommand comandoSql = new SqlCommand("select top 1 * from master.dbo.tbsystemregistrynew", inicial.conectar());
             inicial.abriConexao();
-            return comandoSql.ExecuteReader();
+            // The connection closes with the reader that the caller closes.
+            return comandoSql.ExecuteReader(CommandBehavior.CloseConnection);
         }
 
         public void atualizarLicenca(String nomeCliente, int qtdDispositivo, String tpStatus, String perfilCliente, String dtValidade)

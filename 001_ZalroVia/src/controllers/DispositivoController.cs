@@ -1,6 +1,7 @@
 using Newtonsoft.Json.Linq;
 using ZalroVia.models;
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using System.Management;
 
@@ -56,8 +57,8 @@ namespace ZalroVia.controllers
             cmd.CommandText = "select computador, macAddress, (select COUNT(*) from tbComputador where computador not in (select nomeDispositivo from master.dbo.tbsystemregistrydispositivos) and (datediff(day,getdate(),dtAlterar)*(-1))<180) quanti from tbComputador where computador not in (select nomeDispositivo from master.dbo.tbsystemregistrydispositivos) and (datediff(day,getdate(),dtAlterar)*(-1))<180";
             cmd.Connection = objConexao.conectar();
             objConexao.abriConexao();
-            // The connection stays open while the caller reads; nothing here closes it.
-            return cmd.ExecuteReader();
+            // The connection stays open while the caller reads and closes with the reader.
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
 
 
@@ -101,6 +102,7 @@ namespace ZalroVia.controllers
             cmd.Connection = objConexao.conectar();
             objConexao.abriConexao();
             cmd.ExecuteNonQuery();
+            objConexao.fecharConexao();
         }
 
         public bool cadastrarDispositivoBaseLocal(string dadosCadastro, string idDispositivo, string nmDispositivo)
@@ -144,7 +146,8 @@ namespace ZalroVia.controllers
                 cmd.Parameters.AddWithValue("@statusDispositivo", Convert.ToString(json["statusDispositivo"]));
                 cmd.Parameters.AddWithValue("@sincronizar", sincronizar);
                 objConexao.abriConexao();
-                cmd.ExecuteNonQuery();
+                using (objConexao.conexao)
+                    cmd.ExecuteNonQuery();
 
                 return true;
 
@@ -162,7 +165,7 @@ namespace ZalroVia.controllers
             AppModel objConexao = new AppModel();
             SqlCommand cmd = new SqlCommand("select * from master.dbo.tbsystemregistrydispositivos", objConexao.conectar());
             objConexao.abriConexao();
-            return cmd.ExecuteReader();
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
 
         public bool dispositivoSincronizador()
@@ -183,15 +186,18 @@ namespace ZalroVia.controllers
                 // throws.
                 if (Convert.ToInt32(retornoSincronizador["sincronizar"]) == 1)
                 {
+                    objConexao.fecharConexao();
                     return true;
                 }
 
+                objConexao.fecharConexao();
                 return false;
 
             }
 
 
             // An unregistered machine is never the synchronizer.
+            objConexao.fecharConexao();
             return false;
         }
 
@@ -224,7 +230,7 @@ namespace ZalroVia.controllers
                 idDispositivo = "";
             }
 
-
+            objConexao.fecharConexao();
         }
 
         public string getIdDispositivo()
@@ -456,6 +462,10 @@ namespace ZalroVia.controllers
             {
                 return "";
             }
+            finally
+            {
+                objConexao.fecharConexao();
+            }
 
         }
 
@@ -469,6 +479,7 @@ namespace ZalroVia.controllers
             cmd.Connection = objConexao.conectar();
             objConexao.abriConexao();
             cmd.ExecuteNonQuery();
+            objConexao.fecharConexao();
         }
 
     }

@@ -21,8 +21,8 @@ namespace ZalroVia.controllers
         {
 
 
-            // A new client per call, never disposed.
-            HttpClient client = new HttpClient();
+            // A new client per call, disposed when the call ends.
+            using HttpClient client = new HttpClient();
 
             if (ambiente == 1)
             {
