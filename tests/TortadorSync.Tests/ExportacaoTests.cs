@@ -119,19 +119,45 @@ namespace TortadorSync.Tests
         {
             using (iniciar("0001"))
             {
+                // An open receivable due in March 2025: 100 - 5 + 2 + 0 - 30 - 0.
+                Banco.Executar("SET DATEFORMAT YMD insert into tbcontas00 values (1) insert into tbcontas01 values (1, '2025-03-10', 0, 100, 5, 2, 0, 30, 0)");
                 Assert.True(variavelGlobal.habilitaBalancete);
                 exportarMarco();
                 JObject balancete = (JObject)recebido("Balancete", "03/2025")[0];
                 Assert.Equal(1500f, (float)balancete["valorBancos"]);
                 Assert.Equal(300f, (float)balancete["valorDisponivel"]);
+                Assert.Equal(67f, (float)balancete["valorReceber"]);
                 Assert.Equal(60f, (float)balancete["valorPagar"]);
-                Assert.Equal(1840f, (float)balancete["valorSaldo"]);
+                Assert.Equal(1907f, (float)balancete["valorSaldo"]);
+
+                // The current month takes the latest balances and stock up to now, December of last year's too.
+                string anoPassado = (DateTime.Now.Year - 1).ToString(), mes = DateTime.Now.ToString("MM");
+                Banco.Executar("SET DATEFORMAT YMD insert into TBMOVCAIXAEMPRESA values ('B1', 2, '" + anoPassado + "-12-20', 1600, 0) " +
+                    "insert into TBMOVCAIXAEMPRESA values ('C1', 2, '" + anoPassado + "-12-20', 350, 0) " +
+                    "insert into tbInventarioEstoque (Codloj, Data, codprd, QTD, precocompra) values ('01', '" + anoPassado + "-12-31', 'P1', 6, 20)");
+                Exportacao.exportar(mes, DateTime.Now.Year.ToString(), "0001");
+                balancete = (JObject)recebido("Balancete", mes + "/" + DateTime.Now.Year)[0];
+                Assert.Equal(1600f, (float)balancete["valorBancos"]);
+                Assert.Equal(350f, (float)balancete["valorDisponivel"]);
+                Assert.Equal(120f, (float)balancete["valorEstoque"]);
             }
             using (iniciar("0002"))
             {
                 Assert.False(variavelGlobal.habilitaBalancete);
                 exportarMarco();
                 Assert.Null(Banco.Escalar("select dado from recebidos where procedimento = 'Balancete'"));
+            }
+        }
+
+        [Fact]
+        public void PreparationFillsTheGroupingCodesOfTbFiscalEstoque()
+        {
+            using (iniciar("0002"))
+            {
+                Banco.Executar("delete from tbFiscalEstoque insert into tbFiscalEstoque (codprd) values ('P1')");
+                Banco.Executar("insert into marcas values ('M1', 'MARCA', 'F1') insert into Segmento values ('S1', 'SEG') insert into Grupos values ('G1', 'GRP')");
+                exportarMarco();
+                Assert.Equal("L1 F1 M1 S1 G1 R1", Banco.Escalar("select codlin + ' ' + codfab + ' ' + codmar + ' ' + codseg + ' ' + codgrp + ' ' + reffab from tbFiscalEstoque"));
             }
         }
 

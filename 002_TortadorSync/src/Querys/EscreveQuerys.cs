@@ -168,7 +168,7 @@ namespace TortadorSync.Querys
 " Begin    \n" +
 " select @Loja as loja, @mes as mes, @ano as ano, @Agrupar as tipoAgrupamento, l.codlin as codigoAgrupador, nomlin + ' ' + l.Reffab as descProduto, Und ,    \n" +
 " (select(Case when SUM(QTD) is null Then 0 else SUM(QTD) End ) AS qtd from tbInventarioEstoque i where i.Codloj Like @Loja and i.Data = @DI and i.codlin = l.codlin) as Qtdini,    \n" +
-" (select(Case when SUM(qtd - qtd_sis) is null then 0 else SUM(qtd - qtd_sis) End) from tbInventario02 i where i.CODEMP Like @Empresa and i.DTAINV Between @DI and @DF + 1 and i.codlin = l.codlin and i.STATUS = 1) as Qtdinv,    \n" +
+" (select(Case when SUM(qtd - qtd_sis) is null then 0 else SUM(qtd - qtd_sis) End) from tbInventario02 i where i.CODEMP Like @Empresa and i.DTAINV Between @DI and @DF and i.codlin = l.codlin and i.STATUS = 1) as Qtdinv,    \n" +
 " (select(Case when SUM(qtdped) is null then 0 else SUM(qtdped) End) from iteven i inner join notven n on (i.CODLOJ = n.CODLOJ and i.DTASAI = n.DTANFI and i.NUMNFI = n.NUMNFI and i.Status = n.STATUS) where i.CODLOJ Like @Loja and n.DataMov Between @DI and @DF and i.codlin = l.codlin and i.STATUS = 3 and n.CUPOM = 1 and n.CANCELADO = 0 and i.tipoVenda like @tipoVenda) as Qtdent,    \n" +
 " (select(Case when SUM(qtdped) is null then 0 else SUM(qtdped) End) from iteven i inner join notven n on (i.CODLOJ = n.CODLOJ and i.DTASAI = n.DTANFI and i.NUMNFI = n.NUMNFI and i.Status = n.STATUS) where i.CODCLI Like @Loja and n.DataMov Between @DI and @DF and i.codlin = l.codlin and i.STATUS = 2 and n.CUPOM = 1 and n.CANCELADO = 0 and i.tipoVenda like @tipoVenda) as QtdTE,    \n" +
 " (select(Case when SUM(qtdped) is null then 0 else SUM(qtdped) End) from iteven i inner join notven n on (i.CODLOJ = n.CODLOJ and i.DTASAI = n.DTANFI and i.NUMNFI = n.NUMNFI and i.Status = n.STATUS) where i.CODLOJ Like @Loja and n.DataMov Between @DI and @DF and i.codlin = l.codlin and i.STATUS = 1 and n.CUPOM = 1 and n.CANCELADO = 0 and i.ENTSAI = 'E' and n.TROCA = 1 and i.tipoVenda like @tipoVenda) as QtdET,    \n" +
@@ -519,7 +519,7 @@ namespace TortadorSync.Querys
  " --acumulando valores \n" +
  " while(@cont<=@qtd)begin \n" +
  " if (@mes>=month(getdate()) and @ano >= year(getdate())) \n" +
- " set @data=(select top 1 Dtadoc from TBMOVCAIXAEMPRESA WHERE year(Dtadoc) <= year(getdate()) and month(Dtadoc) <=month(getdate())  and \n" +
+ " set @data=(select top 1 Dtadoc from TBMOVCAIXAEMPRESA WHERE (year(Dtadoc) < year(getdate()) or (year(Dtadoc) = year(getdate()) and month(Dtadoc) <=month(getdate())))  and \n" +
  " CODCAIXA in(SELECT CODCAIXA FROM #tmpCaixa WHERE id=@cont) order by Dtadoc desc) \n" +
  " else \n" +
  " set @data=(select top 1 Dtadoc from TBMOVCAIXAEMPRESA WHERE CODCAIXA in(SELECT CODCAIXA FROM #tmpCaixa WHERE id=@cont)  and  MONTH(Dtadoc) = @mes and YEAR(Dtadoc) = @ano order by Dtadoc desc) \n" +
@@ -564,7 +564,7 @@ namespace TortadorSync.Querys
  " --acumulando valores \n" +
  " while(@cont<=@qtd)begin \n" +
  " if (@mes>=month(getdate()) and @ano >= year(getdate())) \n" +
- " set @data=(select top 1 Dtadoc from TBMOVCAIXAEMPRESA WHERE year(Dtadoc) <= year(getdate()) and month(Dtadoc) <=month(getdate())  and \n" +
+ " set @data=(select top 1 Dtadoc from TBMOVCAIXAEMPRESA WHERE (year(Dtadoc) < year(getdate()) or (year(Dtadoc) = year(getdate()) and month(Dtadoc) <=month(getdate())))  and \n" +
  " CODCAIXA in(SELECT CODCAIXA FROM #tmpCaixa WHERE id=@cont) order by Dtadoc desc) \n" +
  " else \n" +
  " set @data=(select top 1 Dtadoc from TBMOVCAIXAEMPRESA WHERE CODCAIXA in(SELECT CODCAIXA FROM #tmpCaixa WHERE id=@cont)  and  MONTH(Dtadoc) = @mes and YEAR(Dtadoc) = @ano order by Dtadoc desc) \n" +
@@ -597,7 +597,7 @@ namespace TortadorSync.Querys
  " set @ano = '" + EscapaAspas(ano) + "'; \n" +
  " set @mes = '" + EscapaAspas(mes) + "'; \n" +
  "  if (@mes>=month(getdate()) and @ano >= year(getdate())) \n" +
- "  set @data=(select top 1 data from tbInventarioEstoque  WHERE year(data) <= year(getdate()) and month(data) <=month(getdate()) order by data desc) \n" +
+ "  set @data=(select top 1 data from tbInventarioEstoque  WHERE (year(data) < year(getdate()) or (year(data) = year(getdate()) and month(data) <=month(getdate()))) order by data desc) \n" +
  " else \n" +
  "   set @data=(select top 1 data from tbInventarioEstoque where  MONTH(data) = @mes and YEAR(data) = @ano order by data desc) \n" +
  " select @ano as anoRanking, \n" +
@@ -614,8 +614,8 @@ namespace TortadorSync.Querys
         /// </summary>
         public static string EscreveQueryBalanceteReceber(string mes, string ano)
         {
-            // Only instalments with Status 0, due in the current calendar year and on or before
-            // month end are counted. saldo = Valor - Desconto + TotJuros + Protesto - vlrpag -
+            // Only instalments with Status 0, due on or before month end of any year, are
+            // counted. saldo = Valor - Desconto + TotJuros + Protesto - vlrpag -
             // Vlrpag2. For example, 100 - 5 + 2 + 0 - 30 - 0 gives 67. With no rows, ISNULL
             // returns 0.
             string query = "set dateformat dmy\n" +
@@ -628,7 +628,7 @@ namespace TortadorSync.Querys
  " @mes as mesRanking,\n" +
  " round (isnull(sum(cf.Valor-cf.Desconto+(cf.TotJuros+cf.Protesto)-(cf.vlrpag+cf.Vlrpag2)),0),2)  as saldo\n" +
  " from tbcontas00 cp\n" +
- " Left Outer join tbcontas01 cf on(cp.idxcr0 = cf.idxcr0)  where year(cf.Venc)=year(getdate()) and cf.Venc <= @df  and(cf.Status = 0)";
+ " Left Outer join tbcontas01 cf on(cp.idxcr0 = cf.idxcr0)  where cf.Venc <= @df  and(cf.Status = 0)";
 
             return query;
         }
@@ -683,14 +683,14 @@ namespace TortadorSync.Querys
         public static string EscreveUpdateInsertAgendamento(ConfiguracaoAgendamento novaConfig)
         {
             // dataagd and ProximaAtividade both receive dataFim. periodicidade is pasted without
-            // quotes or escaping, so it must render as a number. On insert, iddestino is a fixed
-            // literal. On update, it takes empresaEscolhida.
+            // quotes or escaping, so it must render as a number. On insert and on update,
+            // iddestino takes empresaEscolhida.
             string query = "SET DATEFORMAT YMD " +
             "\nIF NOT EXISTS(SELECT * FROM agendamento WHERE aliasatividade like '%OMNISYNC') \n" +
             "    INSERT INTO Agendamento(aliasatividade, dataagd, dataFim, dataInicio, DataIns, idorigem, iddestino, UsuarioIns, tbVendas,\n" +
             "    DiasInc, ProximaAtividade, SegRec, TerRec, QuaRec, QuiRec, SexRec, SabRec, DomRec) \n" +
             "    VALUES('" + EscapaAspas(novaConfig.aliasatividade) + "','" + EscapaAspas(novaConfig.dataFim) + "','" + EscapaAspas(novaConfig.dataFim) + "',\n" +
-            "    '" + EscapaAspas(novaConfig.dataInicio) + "','" + EscapaAspas(novaConfig.dataInsercaoUpdate) + "', 'XXXX', '00XX', 'RenveTia', '1'," + novaConfig.periodicidade + ",\n" +
+            "    '" + EscapaAspas(novaConfig.dataInicio) + "','" + EscapaAspas(novaConfig.dataInsercaoUpdate) + "', 'XXXX', '" + EscapaAspas(novaConfig.empresaEscolhida) + "', 'RenveTia', '1'," + novaConfig.periodicidade + ",\n" +
             "    '" + EscapaAspas(novaConfig.dataFim) + "','" + EscapaAspas(novaConfig.segundaFeira) + "','" + EscapaAspas(novaConfig.tercaFeira) + "',\n" +
             "    '" + EscapaAspas(novaConfig.quartaFeira) + "','" + EscapaAspas(novaConfig.quintaFeira) + "','" + EscapaAspas(novaConfig.sextaFeira) + "',\n" +
             "    '" + EscapaAspas(novaConfig.sabado) + "','" + EscapaAspas(novaConfig.domingo) + "'); " +
@@ -854,13 +854,13 @@ namespace TortadorSync.Querys
                     // tables into rows where the code is null or empty. Because these are left
                     // joins, rows with no matching product get NULL written back and are picked up
                     // again on the next run.
-                    query = "-- 5 Inserir Movimentação de Produtos " +
-                "--Agrupar por Produto " +
+                    query = "-- 5 Inserir Movimentação de Produtos \n" +
+                "--Agrupar por Produto \n" +
                 "update tbFiscalEstoque " +
                 "set codlin = p.Codlin " +
                 "from tbFiscalEstoque e " +
                 "left outer join prodto p on(e.codprd = p.codprd) " +
-                "where e.codgrp is null or e.codgrp = '' ";
+                "where e.codlin is null or e.codlin = '' ";
                     break;
                 case 19:
                     query = "update tbInventario02 " +
@@ -884,7 +884,7 @@ namespace TortadorSync.Querys
                 "where e.codlin is null or e.codlin = '' ";
                     break;
                 case 22:
-                    query = "-- Agrupar por Fabricante " +
+                    query = "-- Agrupar por Fabricante \n" +
                 "update tbFiscalEstoque " +
                 "set codfab = r.Codforn " +
                 "from tbFiscalEstoque e " +
@@ -921,9 +921,9 @@ namespace TortadorSync.Querys
                 "where codfab is null or codfab = '' ";
                     break;
                 case 26:
-                    query = "-- Agrupar por Marca " +
+                    query = "-- Agrupar por Marca \n" +
                 "update tbFiscalEstoque " +
-                "set codmar = r.Codma " +
+                "set codmar = r.Codmar " +
                 "from tbFiscalEstoque e " +
                 "left outer join prodto p on(e.codprd = p.codprd) " +
                 "left outer join linhas l on(l.codlin= p.codlin) " +
@@ -958,7 +958,7 @@ namespace TortadorSync.Querys
                 "where e.codmar is null or e.codmar = '' ";
                     break;
                 case 30:
-                    query = "-- Agrupar por Departamento " +
+                    query = "-- Agrupar por Departamento \n" +
                 "update tbFiscalEstoque " +
                 "set codseg = s.Codseg " +
                 "from tbFiscalEstoque e " +
@@ -995,7 +995,7 @@ namespace TortadorSync.Querys
                 "where e.codseg is null or e.codseg = '' ";
                     break;
                 case 34:
-                    query = "-- Agrupar por Setor " +
+                    query = "-- Agrupar por Setor \n" +
                 "update tbFiscalEstoque " +
                 "set codgrp = g.Codgrp " +
                 "from tbFiscalEstoque e " +
@@ -1032,7 +1032,7 @@ namespace TortadorSync.Querys
                 "where e.codgrp is null or e.codgrp = '' ";
                     break;
                 case 38:
-                    query = "-- Agrupar por Modelo " +
+                    query = "-- Agrupar por Modelo \n" +
                 "update tbFiscalEstoque " +
                 "set reffab = p.reffab " +
                 "from tbFiscalEstoque e " +
