@@ -335,7 +335,9 @@ namespace TortadorSync
             }
             finally
             {
-                variavelGlobal.sqlCon.Close();
+                // insereConfiguracaoAgendamento replaces sqlCon, so this reader's own connection
+                // is closed through its command.
+                comando.Connection.Close();
             }
             return agendamentoAtual;
         }
@@ -588,7 +590,8 @@ namespace TortadorSync
             {
                 if (this.PainelContedor.Tag.GetType().Name != FormPassada.GetType().Name || variavelGlobal.gatilhoAgendamento)
                 {
-                    this.PainelContedor.Controls.RemoveAt(0);
+                    // Disposing the form shown also takes it out of the panel.
+                    this.PainelContedor.Controls[0].Dispose();
 
                     Form fm = FormPassada as Form;
                     fm.TopLevel = false;

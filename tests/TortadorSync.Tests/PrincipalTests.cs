@@ -36,6 +36,13 @@ namespace TortadorSync.Tests
                 Assert.Equal("07:30:00", agendamento.dataInicio.Split(' ')[1].PadLeft(8, '0'));
                 Assert.True(variavelGlobal.fimCarregamento);
 
+                // Another screen replaces the one in the panel, which is disposed.
+                Control painel = principal.Controls.Find("PainelContedor", true)[0];
+                Control exportacao = painel.Controls[0];
+                typeof(Principal).GetMethod("BtnAgendamento_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(principal, new object[] { null, EventArgs.Empty });
+                Assert.IsType<Agendamento>(painel.Controls[0]);
+                Assert.True(exportacao.IsDisposed);
+
                 // A press on the top bar goes to user32 to drag the window; the program stays up.
                 Control barra = principal.Controls.Find("barraPrograma", true)[0];
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
