@@ -614,7 +614,7 @@ namespace TortadorSync.Querys
         /// </summary>
         public static string EscreveQueryBalanceteReceber(string mes, string ano)
         {
-            // Only instalments with Status 0, due on or before month end of any year, are
+            // Only instalments with Status 0 and due on or before month end, in any year, are
             // counted. saldo = Valor - Desconto + TotJuros + Protesto - vlrpag -
             // Vlrpag2. For example, 100 - 5 + 2 + 0 - 30 - 0 gives 67. With no rows, ISNULL
             // returns 0.
