@@ -10,6 +10,6 @@ su postgres -c "psql -q -tc \"select 1 from pg_database where datname='tortador'
 if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
     dotnet build stubs/Servidores/Servidores.csproj -c Release -nologo -v q
     nohup dotnet stubs/Servidores/bin/Release/net10.0/Servidores.dll \
-        ERP=001_ZalroVia/src/sql/licenca.sql ERP=stubs/Servidores/erp.sql > /tmp/tortador-servidores.log 2>&1 &
+        ERP=ZalroVia/sql/licenca.sql ERP=stubs/Servidores/erp.sql > /tmp/tortador-servidores.log 2>&1 &
     for i in $(seq 1 60); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 1; done
 fi
