@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -66,8 +65,7 @@ namespace TortadorSync
             timerAgendamento.Interval = calculaNovaExportacaoAgendamentoMilisegundos();
             timerAgendamento.Start();
 
-            bool verificaPossibilidadeAgendamentoHoje = checaPossibilidadeAgendamento();
-            if (verificaPossibilidadeAgendamentoHoje)
+            if (checaPossibilidadeAgendamento())
             {
                 labelProximaExportacao.Text = "Próxima exportação às \n" + DateTime.Now.AddMilliseconds(timerAgendamento.Interval).ToString("HH:mm") + " .";
             }
@@ -166,9 +164,9 @@ namespace TortadorSync
                     variavelGlobal.listaEmpresas.Add(empresa);
                 }
             }
-            catch (Exception e2)
+            catch (Exception erro)
             {
-                MessageBox.Show(e2.Message, "TortadorSync - ERRO", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(erro.Message, "TortadorSync - ERRO", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // Environment.Exit ends the process at once with code 0, without running
                 // FormClosing.
                 Environment.Exit(0);
@@ -354,8 +352,8 @@ namespace TortadorSync
             try
             {
                 variavelGlobal.sqlCon.Open();
-                int resutado = comando.ExecuteNonQuery();
-                mostraResultadoAgendamento(resutado);
+                int resultado = comando.ExecuteNonQuery();
+                mostraResultadoAgendamento(resultado);
 
                 // The default replaces the global schedule whenever the command ran without an
                 // exception, even if no row changed.
@@ -373,20 +371,20 @@ namespace TortadorSync
         /// <summary>
         /// Tells the outcome of writing a schedule by the rows it changed.
         /// </summary>
-        internal static void mostraResultadoAgendamento(int resutado)
+        internal static void mostraResultadoAgendamento(int resultado)
         {
             // Exactly one affected row is the expected result. Zero or several only change the
             // message shown.
-            if (resutado == 1)
+            if (resultado == 1)
                 MessageBox.Show("Novas configurações de agendamento salvas!", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-            else if (resutado > 1)
+            else if (resultado > 1)
                 MessageBox.Show("Mais linhas alteradas que o normal, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else
                 MessageBox.Show("Nenhuma configuração salva, contate o suporte da Exemplo Software", "TortadorSync", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         public void populaListaAnos(int anoPrimeiraNota)
         {
-            int anoAtual = System.DateTime.Now.Year;
+            int anoAtual = DateTime.Now.Year;
 
             // Adds one entry per year from the first sale's year up to the current year,
             // inclusive. A first year two years back gives three entries; a first year later than
@@ -444,8 +442,8 @@ namespace TortadorSync
         }   
         public void chamaTelaCarregamento()
         {
-             TelaDeCarregamento telaD = new TelaDeCarregamento();
-             Application.Run(telaD);
+             TelaDeCarregamento telaCarregamento = new TelaDeCarregamento();
+             Application.Run(telaCarregamento);
         }
         private void configuraConexao()
         {
@@ -476,9 +474,9 @@ namespace TortadorSync
                 string senha = Procedimentos.getBetween(variavelGlobal.conteudoConfig, "SENHA", Environment.NewLine).Trim(caracteresRemocao);
                 variavelGlobal.strCon = "Password=" + senha + ";Persist Security Info=True;User ID=" + usuario + ";Initial Catalog=" + variavelGlobal.nomeBanco + ";Data Source=" + variavelGlobal.nomeServidor;
             }
-            catch (Exception e1)
+            catch (Exception erro)
             {
-                MessageBox.Show("Erro: " + e1.Message, "TortadorSync - ERRO", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Erro: " + erro.Message, "TortadorSync - ERRO", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Environment.Exit(0);
             }
         }
@@ -581,7 +579,7 @@ namespace TortadorSync
         /// The panel's Tag holds the form now shown. A form of the same type is not replaced unless
         /// a scheduled export triggered the call; otherwise the new instance is left unused.
         /// </summary>
-        private void AbrirFormInPanel(Object FormPassada)
+        private void AbrirFormInPanel(Form FormPassada)
         {
             // Both buttons return to the idle color first, so callers recolor their own button
             // afterwards.
@@ -593,22 +591,20 @@ namespace TortadorSync
                     // Disposing the form shown also takes it out of the panel.
                     this.PainelContedor.Controls[0].Dispose();
 
-                    Form fm = FormPassada as Form;
-                    fm.TopLevel = false;
-                    fm.Dock = DockStyle.Fill;
-                    this.PainelContedor.Controls.Add(fm);
-                    this.PainelContedor.Tag = fm;
-                    fm.Show();
+                    FormPassada.TopLevel = false;
+                    FormPassada.Dock = DockStyle.Fill;
+                    this.PainelContedor.Controls.Add(FormPassada);
+                    this.PainelContedor.Tag = FormPassada;
+                    FormPassada.Show();
                 }
             }
             else
             {
-                Form fm = FormPassada as Form;
-                fm.TopLevel = false;
-                fm.Dock = DockStyle.Fill;
-                this.PainelContedor.Controls.Add(fm);
-                this.PainelContedor.Tag = fm;
-                fm.Show();
+                FormPassada.TopLevel = false;
+                FormPassada.Dock = DockStyle.Fill;
+                this.PainelContedor.Controls.Add(FormPassada);
+                this.PainelContedor.Tag = FormPassada;
+                FormPassada.Show();
             }
         }
         /// <summary>
@@ -624,9 +620,7 @@ namespace TortadorSync
             // no role, so the same slots repeat every day.
             string[] resultado = variavelGlobal.agendamentoAtual.dataInicio.Split(' ');
 
-            string trunca = resultado[1];
-
-            string[] horaMinutoDiaAgendado = trunca.Split(':');
+            string[] horaMinutoDiaAgendado = resultado[1].Split(':');
             int minutosPrimeiraExportacao = Int16.Parse(horaMinutoDiaAgendado[0]) * 60 
                 + Int16.Parse(horaMinutoDiaAgendado[1]);
 
@@ -661,8 +655,7 @@ namespace TortadorSync
         {
             // On days that are not selected the timer is left running with its current interval,
             // so the day is checked again at the next tick.
-            bool verificaPossibilidadeAgendamentoHoje = checaPossibilidadeAgendamento();
-            if (verificaPossibilidadeAgendamentoHoje)
+            if (checaPossibilidadeAgendamento())
             {
                 // While an export is running, this tick's export is skipped, but the timer is
                 // still rescheduled below.

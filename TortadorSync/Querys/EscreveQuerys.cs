@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using TortadorSync.Classes_Novas;
 
 namespace TortadorSync.Querys
@@ -123,10 +122,10 @@ namespace TortadorSync.Querys
         /// sums everything else. A month yields at most 100 rows. If there are 99 groupers or
         /// fewer, the 'outros' insert groups no rows and adds nothing.
         /// </summary>
-        public static string EscreveQueryRankProdutos(string mes, string ano, string loja, string tipoArgumento)
+        public static string EscreveQueryRankProdutos(string mes, string ano, string loja, string tipoAgrupamento)
         {
             // The script builds day-month-year text, so DMY is required for the date strings to
-            // parse. @Agrupar is an Int, so tipoArgumento must be numeric text or the SET fails.
+            // parse. @Agrupar is an Int, so tipoAgrupamento must be numeric text or the SET fails.
             // Branches '0' to '4' group by line, supplier, brand, segment and group, in that
             // order. Any other value produces no result set.
             string query = "SET DATEFORMAT DMY " +
@@ -141,7 +140,7 @@ namespace TortadorSync.Querys
 "SET @Loja = '" + EscapaAspas(loja) + "'; \n" +
 "SET @mes = '" + EscapaAspas(mes) + "'; \n" +
 "SET @ano = '" + EscapaAspas(ano) + "'; \n" +
-"SET @Agrupar = '" + EscapaAspas(tipoArgumento) + "'; \n" +
+"SET @Agrupar = '" + EscapaAspas(tipoAgrupamento) + "'; \n" +
 "set @primeiroDiaDoMes = (SELECT DAY(DATEADD(mm, DATEDIFF(mm, 0, '15-' + @mes + '-' + @ano), 0)) as primeiroDia); \n" +
 "set @ultimoDiaDoMes = (SELECT DAY(DATEADD(dd, -1, DATEADD(mm, DATEDIFF(mm, 0, '15-' + @mes + '-' + @ano) + 1, 0))) as ultimoDia); \n" +
 "set @DI = @primeiroDiaDoMes + '-' + @mes + '-' + @ano; \n" +
@@ -338,7 +337,7 @@ namespace TortadorSync.Querys
         /// <summary>
         /// Builds a month-end stock summary for one store, taken from inventory snapshots.
         /// </summary>
-        public static string EscreveQueryResumoEstoque(string mes, string ano, string loja, string tipoArgumento)
+        public static string EscreveQueryResumoEstoque(string mes, string ano, string loja, string tipoAgrupamento)
         {
             // @tipoAgrupamento values 0 to 5 group by line, supplier, brand, segment, group, and
             // line plus reffab. The DATA IN filter keeps only the latest inventory date of each
@@ -347,7 +346,7 @@ namespace TortadorSync.Querys
             // result set is empty.
             string query = "Declare @tipoAgrupamento int, @codloj varchar (2), @ano varchar (4), @mes varchar (2); \n" +
             "\n" +
-            "set @tipoAgrupamento = '" + EscapaAspas(tipoArgumento) + "'; \n" +
+            "set @tipoAgrupamento = '" + EscapaAspas(tipoAgrupamento) + "'; \n" +
             "set @codloj = '" + EscapaAspas(loja) + "'; \n" +
             "set @ano = '" + EscapaAspas(ano) + "'; \n" +
             "set @mes = '" + EscapaAspas(mes) + "'; \n" +
